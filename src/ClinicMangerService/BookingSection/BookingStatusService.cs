@@ -1,0 +1,7 @@
+using DraleTecCore.Models.BookingSection;
+using DraleTecModel.BookingSection;
+
+namespace ClinicMangerService.BookingSection
+{
+    public interface IBookingStatusService : IBaseBusinessService<BookingStatus, BookingStatusViewModel> { }
+}
