@@ -1,9 +1,10 @@
 using Chronicle;
 using ClinicMangerService;
 using ClinicMangerService.MangerSection;
+using ClinicMangerViewModel.MangerSection;
 using HealthyPlusModel.MangerSection;
+using Mapster;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
-using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -25,6 +26,9 @@ foreach (var type in typeof(Program).Assembly.GetTypes().Where(t => t.IsClass &&
     foreach (var service in type.GetInterfaces().Where(i => i.Name == "I" + type.Name && i.Namespace == type.Namespace))
         builder.Services.AddScoped(service, type);
 
+// An edit leaves the photo alone; UpdatePhoto changes it.
+TypeAdapterConfig<MangerManagementViewModel, Manger>.NewConfig().Ignore(x => x.Photo);
+
 var app = builder.Build();
 
 using (var scope = app.Services.CreateScope())
@@ -32,12 +36,8 @@ using (var scope = app.Services.CreateScope())
     var db = scope.ServiceProvider.GetRequiredService<ClinicDbContext>();
     db.Database.EnsureCreated();
     if (!db.Mangers.Any())
-    {
-        var manger = new Manger { Id = Guid.NewGuid().ToString(), UserName = config["FirstManger:UserName"]!, CreatedDate = DateTime.Now };
-        manger.PasswordHash = new PasswordHasher<Manger>().HashPassword(manger, config["FirstManger:Password"]!);
-        db.Mangers.Add(manger);
-        await db.SaveChangesAsync();
-    }
+        await scope.ServiceProvider.GetRequiredService<IMangerManagementService>()
+            .Insert(new() { UserName = config["FirstManger:UserName"]!, Password = config["FirstManger:Password"] }, "");
 }
 
 app.MapControllers();
