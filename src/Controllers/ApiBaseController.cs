@@ -3,55 +3,51 @@ using ClinicMangerService;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 
-namespace ClinicMangerServer.Controllers
+namespace ClinicMangerServer.Controllers;
+
+[ApiController]
+[Authorize]
+[Route("api/[controller]/[action]")]
+public class ApiBaseController : ControllerBase
 {
-    [ApiController]
-    [Authorize]
-    [Route("api/[controller]/[action]")]
-    public class ApiBaseController : ControllerBase
+    protected string MangerId => User.FindFirstValue(ClaimTypes.NameIdentifier)!;
+}
+
+public class ApiBaseBusinessController<TEntity, TViewModel, TService> : ApiBaseController
+    where TService : IBaseBusinessService<TEntity, TViewModel>
+{
+    protected TService ser = default!;
+
+    [HttpGet]
+    public async Task<IActionResult> GetAll() => Ok(await ser.GetAll());
+
+    [HttpGet]
+    [Route("{id}")]
+    public async Task<IActionResult> GetById(int id)
     {
-        /// <summary>
-        /// The signed-in manager's id, read from the token's NameIdentifier claim.
-        /// </summary>
-        protected string MangerId => User.FindFirstValue(ClaimTypes.NameIdentifier)!;
+        var x = await ser.GetById(id);
+        return x != null ? Ok(x) : BadRequest();
     }
 
-    public class ApiBaseBusinessController<TEntity, TViewModel, TService> : ApiBaseController
-        where TService : IBaseBusinessService<TEntity, TViewModel>
+    [HttpPost]
+    public virtual async Task<IActionResult> Insert(TViewModel model)
     {
-        protected TService ser = default!;
+        var x = await ser.Insert(model, MangerId);
+        return x != null ? Ok(x) : BadRequest();
+    }
 
-        [HttpGet]
-        public async Task<IActionResult> GetAll() => Ok(await ser.GetAll());
+    [HttpPut]
+    public virtual async Task<IActionResult> Edit(TViewModel model)
+    {
+        var x = await ser.Edit(model, MangerId);
+        return x != null ? Ok(x) : BadRequest();
+    }
 
-        [HttpGet]
-        [Route("{id}")]
-        public async Task<IActionResult> GetById(int id)
-        {
-            var x = await ser.GetById(id);
-            return x != null ? Ok(x) : BadRequest();
-        }
-
-        [HttpPost]
-        public virtual async Task<IActionResult> Insert(TViewModel model)
-        {
-            var x = await ser.Insert(model, MangerId);
-            return x != null ? Ok(x) : BadRequest();
-        }
-
-        [HttpPut]
-        public virtual async Task<IActionResult> Edit(TViewModel model)
-        {
-            var x = await ser.Edit(model, MangerId);
-            return x != null ? Ok(x) : BadRequest();
-        }
-
-        [HttpDelete]
-        [Route("{id}")]
-        public async Task<IActionResult> Delete(int id)
-        {
-            var x = await ser.Delete(id);
-            return x ? Ok(x) : BadRequest();
-        }
+    [HttpDelete]
+    [Route("{id}")]
+    public async Task<IActionResult> Delete(int id)
+    {
+        var x = await ser.Delete(id);
+        return x ? Ok(x) : BadRequest();
     }
 }

@@ -1,8 +1,5 @@
-namespace DraleTecCore.Models.BookingSection
-{
-    public class BookingStatusViewModel
-    {
-        public int Id { get; set; }
-        public string? Name { get; set; }
-    }
-}
+using DraleTecModel.BookingSection;
+
+namespace DraleTecCore.Models.BookingSection;
+
+public class BookingStatusViewModel : BookingStatus { }

@@ -1,0 +1,7 @@
+using DraleTecModel.ClinicSection;
+
+namespace ClinicMangerViewModel.ClinicSection;
+
+public class ClinicRoomViewModel : ClinicRoom { }
+
+public class ClinicStockViewModel : ClinicStock { }

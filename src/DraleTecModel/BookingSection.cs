@@ -1,0 +1,6 @@
+namespace DraleTecModel.BookingSection;
+
+public class BookingStatus : BaseEntity
+{
+    public string? Name { get; set; }
+}
