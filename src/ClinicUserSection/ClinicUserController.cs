@@ -89,9 +89,7 @@ namespace ClinicMangerServer.Controllers.ClinicUserSection
         [Route("{clinicId}")]
         public async Task<IActionResult> GetDoctorsByClinic(int clinicId)
         {
-            // Runtime cast to Task<object?>. A task with any other result type throws
-            // InvalidCastException.
-            var result = await (Task<object?>)service.GetActiveDoctorsByClinic(clinicId);
+            var result = await service.GetActiveDoctorsByClinic(clinicId);
             return Ok(result);
         }
 
@@ -101,7 +99,7 @@ namespace ClinicMangerServer.Controllers.ClinicUserSection
         [HttpGet("Doctors/{clinicId}")]
         public async Task<IActionResult> GetDoctorsByClinicLegacy(int clinicId)
         {
-            var result = await (Task<object?>)service.GetActiveDoctorsByClinic(clinicId);
+            var result = await service.GetActiveDoctorsByClinic(clinicId);
             return Ok(result);
         }
         #endregion

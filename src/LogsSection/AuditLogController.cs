@@ -27,9 +27,7 @@ namespace ClinicMangerServer.Controllers.LogsSection
         [HttpPost]
         public async Task<IActionResult> SearchOptions(AuditLogSearchModel model)
         {
-            // SearchOptions is cast to Task<object> at runtime. If the service returns a
-            // differently typed task, this throws InvalidCastException instead of returning 400.
-            var result = await (Task<object>)service.SearchOptions(model);
+            var result = await service.SearchOptions(model);
             if (result == null) { return BadRequest(); }
             return Ok(result);
         }

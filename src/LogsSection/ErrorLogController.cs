@@ -27,9 +27,7 @@ namespace ClinicMangerServer.Controllers.LogsSection
         [HttpPost]
         public async Task<IActionResult> SearchOptions(ErrorLogSearchModel model)
         {
-            // Runtime cast to Task<object>. A task of any other result type throws
-            // InvalidCastException here rather than producing 400.
-            var result = await (Task<object>)service.SearchOptions(model);
+            var result = await service.SearchOptions(model);
             if (result == null) { return BadRequest(); }
             return Ok(result);
         }

@@ -52,12 +52,12 @@ namespace ClinicMangerServer.Controllers.MangerSection
             // The stored token is refused when it is missing, has no owning Manger, or its
             // ExpiresUtc is already past. Clients read the "Login.AutoLogout" text as the signal
             // to drop the session.
-            if (user == null || user.Manger == null || user.ExpiresUtc < DateTime.UtcNow.ToUniversalTime())
+            if (user == null || user.Manger == null || user.ExpiresUtc < DateTime.UtcNow)
                 return BadRequest("Login.AutoLogout");
 
             // Issues a new access token for the token's owner without asking for the password
             // again.
-            var result = await authenticate.IsAuthenticated(user.Manger!);
+            var result = await authenticate.IsAuthenticated(user.Manger);
             return result.IsAuthenticated == false ? BadRequest("Login.AutoLogout") : Ok(result.AccessToken);
         }
 
