@@ -17,12 +17,12 @@ namespace ClinicMangerServer.Controllers.ClinicSection
             // code the client sends is ignored.
             var code = await ser.NextCode<ClinicRoom>(model.ClinicId);
             model.Code = code;
-            var x = await ser.Insert(model, MangerId);
-            if (x == null)
+            var result = await ser.Insert(model, MangerId);
+            if (result == null)
             {
                 return BadRequest();
             }
-            return Ok(x);
+            return Ok(result);
         }
 
         [HttpPut]
@@ -32,30 +32,30 @@ namespace ClinicMangerServer.Controllers.ClinicSection
             // reactivates it.
             model.IsDeleted = false;
             model.DeletedDate = null;
-            var x = await ser.Edit(model, MangerId);
-            if (x == null)
+            var result = await ser.Edit(model, MangerId);
+            if (result == null)
             {
                 return BadRequest();
             }
-            return Ok(x);
+            return Ok(result);
         }
         [HttpDelete]
         [Route("{id}")]
         public async Task<IActionResult> Deactivate(int id)
         {
-            var x = await ser.Deactivate(id, MangerId);
-            return Ok(x);
+            var result = await ser.Deactivate(id, MangerId);
+            return Ok(result);
         }
         [HttpGet]
         [Route("{id}")]
         public virtual async Task<IActionResult> GetByClinicId(int id)
         {
-            var x = await ser.GetByClinicId(id);
-            if (x == null)
+            var result = await ser.GetByClinicId(id);
+            if (result == null)
             {
                 return BadRequest();
             }
-            return Ok(x);
+            return Ok(result);
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace ClinicMangerServer.Controllers.ClinicSection
         [HttpPost]
         public async Task<IActionResult> GetAllRoomByBranchSimple(List<int> branchList)
         {
-            var x = await ser.GetAllRoomByBranchSimple(branchList);
-            return Ok(x);
+            var result = await ser.GetAllRoomByBranchSimple(branchList);
+            return Ok(result);
        }
 
     }

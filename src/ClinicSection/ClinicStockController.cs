@@ -18,12 +18,12 @@ namespace ClinicMangerServer.Controllers.ClinicSection
             // replaced.
             var code = await ser.NextCode<ClinicStock>(model.ClinicId);
             model.Code = code;
-            var x = await ser.Insert(model, MangerId);
-            if (x == null)
+            var result = await ser.Insert(model, MangerId);
+            if (result == null)
             {
                 return BadRequest();
             }
-            return Ok(x);
+            return Ok(result);
         }
 
         [HttpPut]
@@ -33,31 +33,31 @@ namespace ClinicMangerServer.Controllers.ClinicSection
             // use.
             model.IsDeleted = false;
             model.DeletedDate = null;
-            var x = await ser.Edit(model, MangerId);
-            if (x == null)
+            var result = await ser.Edit(model, MangerId);
+            if (result == null)
             {
                 return BadRequest();
             }
-            return Ok(x);
+            return Ok(result);
         }
         [HttpDelete]
         [Route("{id}")]
         public async Task<IActionResult> Deactivate(int id)
         {
-            var x = await ser.Deactivate(id, MangerId);
-            return Ok(x);
+            var result = await ser.Deactivate(id, MangerId);
+            return Ok(result);
         }
         [HttpGet]
         [Route("{id}")]
         public virtual async Task<IActionResult> GetByClinicId(int id)
         {
             // The id is a clinic id; a null result from the service becomes 400.
-            var x = await ser.GetByClinicId(id);
-            if (x == null)
+            var result = await ser.GetByClinicId(id);
+            if (result == null)
             {
                 return BadRequest();
             }
-            return Ok(x);
+            return Ok(result);
         }
 
         [HttpGet]
@@ -66,8 +66,8 @@ namespace ClinicMangerServer.Controllers.ClinicSection
         {
             // The route value is the clinic id; the result is returned as 200 without a null
             // check.
-            var x = await ser.GetAllSimple(clinicId);
-            return Ok(x);
+            var result = await ser.GetAllSimple(clinicId);
+            return Ok(result);
         }
     }
 }

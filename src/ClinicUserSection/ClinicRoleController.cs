@@ -29,8 +29,8 @@ namespace ClinicMangerServer.Controllers.ClinicUserSection
         public async Task<IActionResult> GetByClinicId(int clinicId)
         {
             // Always returns 200, even when the result is null or empty.
-            var x = await clinicRoleService.GetByClinicId(clinicId, MangerId);
-            return Ok(x);
+            var result = await clinicRoleService.GetByClinicId(clinicId, MangerId);
+            return Ok(result);
         }
         #endregion
     }

@@ -25,8 +25,8 @@ namespace ClinicMangerServer.Controllers.ClinicUserSection
         {
             // Always returns 200. A role that is missing or belongs to another clinic is not
             // reported as an error.
-            var x = await clinicRoleModuleService.GetClinicRoleModule(clinicId, clinicRoleId);
-            return Ok(x);
+            var result = await clinicRoleModuleService.GetClinicRoleModule(clinicId, clinicRoleId);
+            return Ok(result);
         }
 
         [HttpPost]

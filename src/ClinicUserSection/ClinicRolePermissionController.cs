@@ -24,8 +24,8 @@ namespace ClinicMangerServer.Controllers.ClinicUserSection
         public async Task<IActionResult> GetById(int id)
         {
             // Always returns 200, whatever the service yields for an unknown id.
-            var x = await clinicRolePermissionService.GetClinicRolePermission(id, MangerId);
-            return Ok(x);
+            var result = await clinicRolePermissionService.GetClinicRolePermission(id, MangerId);
+            return Ok(result);
         }
 
         [HttpPost]

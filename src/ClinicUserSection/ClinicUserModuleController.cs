@@ -20,12 +20,12 @@ namespace ClinicMangerServer.Controllers.ClinicUserSection
 
         #region Public Methods
         [HttpGet]
-        [Route("{ClinicId}/{clincUserId}")]
-        public async Task<IActionResult> GetById(int ClinicId, string clincUserId)
+        [Route("{clinicId}/{clinicUserId}")]
+        public async Task<IActionResult> GetById(int clinicId, string clinicUserId)
         {
             // Always returns 200, even when the user has nothing assigned in that clinic.
-            var x = await clinicUserModuleSer.GetClinicUserModule(ClinicId, clincUserId);
-            return Ok(x);
+            var result = await clinicUserModuleSer.GetClinicUserModule(clinicId, clinicUserId);
+            return Ok(result);
         }
 
         [HttpPost]

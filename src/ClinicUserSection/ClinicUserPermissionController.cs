@@ -24,8 +24,8 @@ namespace ClinicMangerServer.Controllers.ClinicUserSection
         public async Task<IActionResult> GetById(string id)
         {
             // Always returns 200, whatever the service returns for an unknown id.
-            var x = await clinicUserPermissionSer.GetClinicUserPermission(id, MangerId);
-            return Ok(x);
+            var result = await clinicUserPermissionSer.GetClinicUserPermission(id, MangerId);
+            return Ok(result);
         }
 
         [HttpPost]

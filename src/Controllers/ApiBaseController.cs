@@ -25,29 +25,29 @@ public class ApiBaseBusinessController<TEntity, TViewModel, TService> : ApiBaseC
     [Route("{id}")]
     public async Task<IActionResult> GetById(int id)
     {
-        var x = await ser.GetById(id);
-        return x != null ? Ok(x) : BadRequest();
+        var result = await ser.GetById(id);
+        return result != null ? Ok(result) : BadRequest();
     }
 
     [HttpPost]
     public virtual async Task<IActionResult> Insert(TViewModel model)
     {
-        var x = await ser.Insert(model, MangerId);
-        return x != null ? Ok(x) : BadRequest();
+        var result = await ser.Insert(model, MangerId);
+        return result != null ? Ok(result) : BadRequest();
     }
 
     [HttpPut]
     public virtual async Task<IActionResult> Edit(TViewModel model)
     {
-        var x = await ser.Edit(model, MangerId);
-        return x != null ? Ok(x) : BadRequest();
+        var result = await ser.Edit(model, MangerId);
+        return result != null ? Ok(result) : BadRequest();
     }
 
     [HttpDelete]
     [Route("{id}")]
     public async Task<IActionResult> Delete(int id)
     {
-        var x = await ser.Delete(id);
-        return x ? Ok(x) : BadRequest();
+        var result = await ser.Delete(id);
+        return result ? Ok(result) : BadRequest();
     }
 }
