@@ -50,7 +50,7 @@ app.Use(async (context, next) =>
         db.ChangeTracker.Clear();
         db.ErrorLogs.Add(new() { Path = context.Request.Path, Message = e.Message, StackTrace = e.StackTrace });
         await db.SaveChangesAsync();
-        context.Response.StatusCode = 500;
+        context.Response.StatusCode = StatusCodes.Status500InternalServerError;
     }
 });
 app.MapControllers();
